@@ -1,0 +1,33 @@
+using Plugin.Connectivity;
+using Plugin.Connectivity.Abstractions;
+
+namespace RenreVan.Services
+{
+    class NetworkState
+    {
+        /// <summary>
+        /// Raised from NetworkChanged with no null check, so it throws if no handler is attached.
+        /// </summary>
+        public static event ConnectivityChangedEventHandler Changed;
+
+        public NetworkState()
+        {
+            // Only subscribes when an instance is created; the static event never fires otherwise.
+            CrossConnectivity.Current.ConnectivityChanged += NetworkChanged;
+        }
+
+        private void NetworkChanged(object sender, ConnectivityChangedEventArgs e)
+        {
+            Changed(sender, e);
+        }
+
+        public static bool IsInternet()
+        {
+            // IsConnected reports a network connection, not that the server is reachable.
+            if (CrossConnectivity.Current.IsConnected)
+                return true;
+            else
+                return false;
+        }
+    }
+}

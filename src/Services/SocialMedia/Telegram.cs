@@ -1,0 +1,19 @@
+namespace RenreVan.Services.SocialMedia
+{
+    /// <summary>
+    /// Telegram class container , 
+    /// to manage the telegram channel.
+    /// </summary>
+    class Telegram
+    {
+        /// <summary>
+        /// Android package name checked for the installed app.
+        /// </summary>
+        public string PackageName { get; set; }
+        /// <summary>
+        /// App scheme link used when the package is installed.
+        /// </summary>
+        public string URI { get; set; }
+        public string URL { get; set; }
+    }
+}
