@@ -4,6 +4,7 @@ using RenreVan.Services.SocialMedia;
 using RenreVan.Services.StreamServices;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
@@ -16,6 +17,9 @@ namespace RenreVan.Services
     {
         // Hold the configuration file.
         public static Configurations Configuration { get; private set; }
+
+        // The sync started by the latest constructor.
+        public static Task Syncing { get; private set; }
 
         // Define the configuration file location.
         readonly string FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "config.json");
@@ -68,32 +72,29 @@ namespace RenreVan.Services
             Configuration = JsonConvert.DeserializeObject<Configurations>(File.ReadAllText(FilePath));
             
             //Sync the config with the server
-            SyncConfig();
+            Syncing = SyncConfig();
         }
 
         /// <summary>
         /// Sync the configuration with the server
         /// </summary>
-        public async void SyncConfig()
+        public async Task SyncConfig()
         {
             //Only if there is Internet
             if (NetworkState.IsInternet())
             {
                 //Get the configuration file from the server
                 HttpClient getMaster = new HttpClient();
-                // Any failed request, write or parse is swallowed, leaving the file and
-                // Configuration as they were before the write.
+                // Any failed request, error answer or parse is swallowed, leaving the file and
+                // Configuration as they were.
                 try
                 {
-                    // The response body is written without checking the status code, so an error
-                    // page would replace the local file.
-                    string MasterConfig = await (await getMaster.GetAsync("https://api.channel.example/xamarin/config.json")).Content.ReadAsStringAsync();
-                    // The file is overwritten before parsing, so invalid JSON from the server
-                    // stays on disk and is read at next start.
-                    File.WriteAllText(FilePath, MasterConfig);
+                    // The setting CONFIG_URL, when set, points the sync at another server.
+                    string MasterConfig = await (await getMaster.GetAsync(Environment.GetEnvironmentVariable("CONFIG_URL") ?? "https://api.channel.example/xamarin/config.json")).EnsureSuccessStatusCode().Content.ReadAsStringAsync();
 
-                    //Get the up-to-date config
-                    Configuration = JsonConvert.DeserializeObject<Configurations>(File.ReadAllText(FilePath));
+                    //Get the up-to-date config, parsed before the file is overwritten
+                    Configuration = JsonConvert.DeserializeObject<Configurations>(MasterConfig);
+                    File.WriteAllText(FilePath, MasterConfig);
                 }
                 catch (Exception)
                 {

@@ -6,7 +6,7 @@ namespace RenreVan.Services
     class NetworkState
     {
         /// <summary>
-        /// Raised from NetworkChanged with no null check, so it throws if no handler is attached.
+        /// Raised from NetworkChanged; a change while no handler is attached is ignored.
         /// </summary>
         public static event ConnectivityChangedEventHandler Changed;
 
@@ -18,7 +18,7 @@ namespace RenreVan.Services
 
         private void NetworkChanged(object sender, ConnectivityChangedEventArgs e)
         {
-            Changed(sender, e);
+            Changed?.Invoke(sender, e);
         }
 
         public static bool IsInternet()
