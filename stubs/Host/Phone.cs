@@ -29,7 +29,8 @@ namespace Host
 
         void Show(ShellSection section)
         {
-            Shown?.SendDisappearing();
+            // Shell itself sends Disappearing and Appearing on a change of tab; the first page
+            // gets its Appearing here, as from the renderer at start (a page appears only once).
             shell.CurrentItem.CurrentItem = section;
             Shown = ((IShellContentController)section.CurrentItem).GetOrCreateContent();
             Console.WriteLine($"shown: {section.CurrentItem.Route}");
