@@ -110,7 +110,7 @@ namespace Tests
             Assert.Equal("https://tv.server.test/live", ConfigManager.Configuration.Configuration[0].Stream.TVLiveURL);
             Assert.Equal(Config("server.test"), File.ReadAllText(file));
 
-            foreach (var (status, body) in new[] { (404, "<html><body>Not Found</body></html>"), (200, "{\"Configuration\": [") })
+            foreach (var (status, body) in new[] { (404, "<html><body>Not Found</body></html>"), (200, "{\"Configuration\": ["), (200, ""), (200, "{}") })
             {
                 served = Answer(status, body);
                 await manager.SyncConfig();

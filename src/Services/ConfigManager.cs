@@ -84,7 +84,7 @@ namespace RenreVan.Services
             if (NetworkState.IsInternet())
             {
                 //Get the configuration file from the server
-                HttpClient getMaster = new HttpClient();
+                using HttpClient getMaster = new HttpClient();
                 // Any failed request, error answer or parse is swallowed, leaving the file and
                 // Configuration as they were.
                 try
@@ -92,8 +92,8 @@ namespace RenreVan.Services
                     // The setting CONFIG_URL, when set, points the sync at another server.
                     string MasterConfig = await (await getMaster.GetAsync(Environment.GetEnvironmentVariable("CONFIG_URL") ?? "https://api.channel.example/xamarin/config.json")).EnsureSuccessStatusCode().Content.ReadAsStringAsync();
 
-                    //Get the up-to-date config, parsed before the file is overwritten
-                    Configuration = JsonConvert.DeserializeObject<Configurations>(MasterConfig);
+                    //Get the up-to-date config, parsed before the file is overwritten; an empty answer parses to null
+                    Configuration = JsonConvert.DeserializeObject<Configurations>(MasterConfig) ?? throw new JsonException("Empty configuration");
                     File.WriteAllText(FilePath, MasterConfig);
                 }
                 catch (Exception)
@@ -133,8 +133,9 @@ namespace RenreVan.Services
     {
         /// <summary>
         /// Entry 0 is the main configuration read by MainPage; other entries are extra
-        /// configurations.
+        /// configurations. An answer without the list is refused.
         /// </summary>
+        [JsonProperty(Required = Required.Always)]
         public List<Configuration> Configuration { get; set; }
     }
 }
