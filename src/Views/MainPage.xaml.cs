@@ -218,8 +218,7 @@ namespace RenreVan.Views
         private void WWW_Button_Clicked(object sender, EventArgs e)
         {
             // The website address is fixed here and is not read from the configuration.
-            string URL = "http://channel.example";
-            OpenWWW(URL);
+            OpenWWW("http://channel.example");
         }
     }
 }
